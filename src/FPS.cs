@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class FPS : MonoBehaviour
+{
+
+    public float updateInterval = 0.5f;
+
+    private float accum = 0f;
+
+    private int frames = 0;
+
+    private float timeleft;
+
+    public FPS()
+    {
+    }
+
+    public virtual void Start()
+    {
+        // Without a GUIText there is nowhere to show the count, so the component disables itself.
+        if (((bool)(guiText)) == false)
+        {
+            print("FramesPerSecond needs a GUIText component!");
+            enabled = false;
+            return;
+        }
+        ;
+        timeleft = updateInterval;
+        guiText.text = string.Empty;
+    }
+
+    public virtual void Update()
+    {
+    }
+
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,84 @@
+using UnityEngine;
+
+public class Finish : MonoBehaviour
+{
+
+    private Transform target_0;
+
+    private Transform target_1;
+
+    public float distance = 13f;
+
+    private bool finish_flag;
+
+    public float delay_time = 10f;
+
+    private float finish_time;
+
+    public Finish()
+    {
+    }
+
+    public virtual void Start()
+    {
+        target_0 = ((Transform)(GameObject.FindGameObjectWithTag("Player").GetComponent((typeof(Transform)))));
+        target_1 = ((Transform)(GameObject.FindGameObjectWithTag("OurWolf").GetComponent((typeof(Transform)))));
+    }
+
+    public virtual void OnTriggerEnter(Collider other)
+    {
+        if (((other.transform.root.gameObject.tag == "OurWolf") == false))
+        {
+            return;
+        }
+        ;
+        // If the player is within distance when the wolf enters, the mission ends at once;
+        // otherwise a countdown starts.
+        if (((this.distance <= this.Distance()) == false))
+        {
+            Camera.main.SendMessage("Mission_Accomplished", SendMessageOptions.DontRequireReceiver);
+        }
+        else
+        {
+            finish_flag = true;
+            finish_time = Time.time;
+        }
+        ;
+    }
+
+    public virtual void Update()
+    {
+        if (((finish_flag) == false))
+        {
+            return;
+        }
+        ;
+        if (((this.distance <= this.Distance()) == false))
+        {
+            Camera.main.SendMessage("Mission_Accomplished", SendMessageOptions.DontRequireReceiver);
+            finish_flag = false;
+        }
+        else
+        {
+            // After delay_time seconds the run fails if the two are still farther apart than
+            // distance. Closing in before then still completes the mission, and clearing the flag
+            // stops repeat messages.
+            if ((((Time.time <= (finish_time + delay_time)) == false) && ((this.distance >= this.Distance()) == false)))
+            {
+                Camera.main.SendMessage("Set_GameOver", true, SendMessageOptions.DontRequireReceiver);
+                finish_flag = false;
+            }
+            ;
+        }
+        ;
+    }
+
+    public virtual float Distance()
+    {
+        return ((target_0.position - target_1.position).magnitude);
+    }
+
+    public virtual void Main()
+    {
+    }
+}

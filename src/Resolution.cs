@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class Resolution : MonoBehaviour
+{
+
+    public Resolution()
+    {
+    }
+
+    public virtual void Awake()
+    {
+        // Only screens of at most 960x640 drop to 480x320 fullscreen; larger ones keep their
+        // resolution.
+        if (((float)(Screen.width) <= ((float)(960))))
+        {
+            if (((float)(Screen.height) <= ((float)(640))))
+            {
+                Screen.SetResolution(480, 320, true);
+            }
+            ;
+        }
+        ;
+        Application.LoadLevel("Life Of Leopard Main");
+    }
+
+    public virtual void Main()
+    {
+    }
+}
