@@ -31,6 +31,18 @@ public class FPS : MonoBehaviour
 
     public virtual void Update()
     {
+        // Sums the rate of each frame and shows their average every updateInterval.
+        timeleft -= Time.deltaTime;
+        accum += Time.timeScale / Time.deltaTime;
+        ++frames;
+        if (timeleft <= 0f)
+        {
+            guiText.text = (accum / frames).ToString("F2") + " FPS";
+            timeleft = updateInterval;
+            accum = 0f;
+            frames = 0;
+        }
+        ;
     }
 
     public virtual void Main()

@@ -4,6 +4,8 @@ using System.Collections;
 public class PingTest : MonoBehaviour
 {
 
+    public string googIP = "203.0.113.10";
+
     public PingTest()
     {
     }
@@ -15,7 +17,6 @@ public class PingTest : MonoBehaviour
 
     public virtual IEnumerator PingGoogle()
     {
-        string googIP = "203.0.113.10";
         Ping googPing = new Ping(googIP);
         // This polls once per frame until the ping finishes, then logs its time.
         while (true)

@@ -127,6 +127,7 @@ public class PointShop : MonoBehaviour
     public virtual void Buy_Point(int _buy_number)
     {
         this.buy_number = _buy_number;
+        Unibiller.initiatePurchase(items[_buy_number]);
     }
 
     public virtual void Button_Back()

@@ -521,6 +521,18 @@ public class ThirdPersonController : MonoBehaviour
 					AttackOFF();
 				}
 			}
+			else if (_characterState == CharacterState.Eating)
+			{
+				eat += eat_spped * Time.deltaTime;
+				eat_animal.transform.root.SendMessage("Set_Time_Destroy", SendMessageOptions.DontRequireReceiver);
+				if (!(eat < eatmax))
+				{
+					eat_animal.transform.root.SendMessage("Start_Destroy", SendMessageOptions.DontRequireReceiver);
+					Hunting(eat_animal);
+					TriggerExit();
+					_characterState = CharacterState.Idle;
+				}
+			}
 			else if (!(characterController.velocity.sqrMagnitude >= 0.1f))
 			{
 				_animation.CrossFade(idleAnimation.name);
@@ -552,6 +564,19 @@ public class ThirdPersonController : MonoBehaviour
 
 	public virtual void Attack_Effect(int attack)
 	{
+		if (attack == 0)
+		{
+			UnityEngine.Object.Instantiate(attackEffect, attack_position.position, attack_position.rotation);
+		}
+		else if (attack == 1)
+		{
+			UnityEngine.Object.Instantiate(attackEffect2, attack_position.position, attack_position.rotation);
+		}
+	}
+
+	public virtual void Send_Damage(GameObject target)
+	{
+		target.SendMessage("Damage", (int)damage);
 	}
 
 	public virtual void OnControllerColliderHit(ControllerColliderHit hit)
@@ -756,6 +781,18 @@ public class ThirdPersonController : MonoBehaviour
 				}
 			}
 		}
+		// A ragdoll that can still be eaten is on layer Ragdoll; staying at it starts eating it.
+		else if (!eat_enable && !attack_flag && LayerMask.LayerToName(other.gameObject.layer) == "Ragdoll")
+		{
+			eat_enable = true;
+			eat_animal = other;
+			_characterState = CharacterState.Eating;
+			_animation.CrossFade(eatAnimation.name);
+			if ((bool)BloodEffect2)
+			{
+				BloodEffect2.SetActive(true);
+			}
+		}
 	}
 
 	public virtual void Remove_AttackAnimals(GameObject obj)
@@ -782,6 +819,10 @@ public class ThirdPersonController : MonoBehaviour
 			// Any animal leaving clears the current target, even if it was not that target.
 			attackAnimal_flag = false;
 			attackAnimal = null;
+		}
+		else if (eat_enable && other == eat_animal)
+		{
+			TriggerExit();
 		}
 	}
 
