@@ -32,7 +32,7 @@ namespace UnityEngine
         /// <summary>Empties the scene and puts time, input, screen, settings and log back to a new start.</summary>
         public static void Reset()
         {
-            foreach (GameObject g in objects) g.destroyed = true;
+            foreach (GameObject g in objects) foreach (Object o in g.components.Append<Object>(g)) o.destroyed = true;
             objects.Clear(); pendingDestroys.Clear(); coroutines.Clear(); contacts.Clear(); ignoredLayers.Clear(); log.Clear();
             GUI.drawn.Clear();
             Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1; Time.frameCount = 0;
