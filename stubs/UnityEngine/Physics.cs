@@ -155,7 +155,7 @@ namespace UnityEngine
                 .Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0)
                 .Select(c => (c, t: c.Hit(ray))).Where(h => h.t >= 0 && h.t <= distance).OrderBy(h => h.t).ToList();
             if (hits.Count == 0) return false;
-            hit = new RaycastHit { collider = hits[0].c, distance = hits[0].t, point = ray.GetPoint(hits[0].t) };
+            hit = new RaycastHit { collider = hits[0].c, point = ray.GetPoint(hits[0].t) };
             return true;
         }
     }
