@@ -65,11 +65,11 @@ public class ComponentTests : SceneTest
     {
         var pulse = Add<scaleThisTimed>("Pulse");
         pulse.scale = 2; pulse.delayBeforeBegin = 1; pulse.scaleUpTime = 1; pulse.remainScaled = 1; pulse.scaleDownTime = 1;
-        float[] expected = { 1, 1, 2, 1, 0 };
-        foreach (float size in expected)
+        Engine.Run(0.5f);
+        foreach (float size in new float[] { 1, 1, 2, 1, 0 })
         {
-            Engine.Run(size == expected[0] && Time.time == 0 ? 0.5f : 1);
             Assert.Equal(size, pulse.transform.localScale.x, 0);
+            Engine.Run(1);
         }
     }
 
