@@ -521,16 +521,18 @@ public class ThirdPersonController : MonoBehaviour
 					AttackOFF();
 				}
 			}
-			else if (_characterState == CharacterState.Eating)
+			else if (_characterState == CharacterState.Eating && eat_enable)
 			{
 				eat += eat_spped * Time.deltaTime;
 				eat_animal.transform.root.SendMessage("Set_Time_Destroy", SendMessageOptions.DontRequireReceiver);
 				if (!(eat < eatmax))
 				{
-					eat_animal.transform.root.SendMessage("Start_Destroy", SendMessageOptions.DontRequireReceiver);
+					// The meal is destroyed last, so a meal that kills (mission 28) leaves the player dead.
+					GameObject eaten = eat_animal.transform.root.gameObject;
 					Hunting(eat_animal);
 					TriggerExit();
 					_characterState = CharacterState.Idle;
+					eaten.SendMessage("Start_Destroy", SendMessageOptions.DontRequireReceiver);
 				}
 			}
 			else if (!(characterController.velocity.sqrMagnitude >= 0.1f))
@@ -632,10 +634,9 @@ public class ThirdPersonController : MonoBehaviour
 				damage *= 0.1f;
 			}
 			hp -= damage;
-			// Health above max after a hit is treated as death, not clamped to max.
 			if (!(hp <= hpmax))
 			{
-				hp = 0f;
+				hp = hpmax;
 			}
 			if (!(hp > 0f))
 			{
@@ -781,8 +782,9 @@ public class ThirdPersonController : MonoBehaviour
 				}
 			}
 		}
-		// A ragdoll that can still be eaten is on layer Ragdoll; staying at it starts eating it.
-		else if (!eat_enable && !attack_flag && LayerMask.LayerToName(other.gameObject.layer) == "Ragdoll")
+		// A ragdoll that can still be eaten is on layer Ragdoll; standing idle at it, with no live
+		// animal in reach, starts or resumes eating it.
+		else if (_characterState == CharacterState.Idle && attackAnimal == null && LayerMask.LayerToName(other.gameObject.layer) == "Ragdoll")
 		{
 			eat_enable = true;
 			eat_animal = other;

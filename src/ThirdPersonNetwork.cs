@@ -114,13 +114,13 @@ public class ThirdPersonNetwork : Photon.MonoBehaviour {
                 this.temp_hp = this.controllerScript.hp;
                 first_flag = true;
             }
-            // Blood plays only when hp drops below the baseline. A rise leaves temp_hp unchanged.
+            // Blood plays whenever hp drops below the baseline, which follows the received hp both ways.
             if ((this.temp_hp > this.controllerScript.hp)) {
                 Debug.Log(("temp_hp: " + this.temp_hp));
                 Debug.Log(("controllerScript.hp: " + this.controllerScript.hp));
-                this.temp_hp = this.controllerScript.hp;
                 this.gameObject.SendMessage("Blood", SendMessageOptions.DontRequireReceiver);
             }
+            this.temp_hp = this.controllerScript.hp;
 
             // Restarts the position blend toward the new target on each received update.
             fraction = 0;
@@ -197,7 +197,7 @@ public class ThirdPersonNetwork : Photon.MonoBehaviour {
                                     }
                                     this.animation.CrossFade(this.controllerScript.attackAnimation_2.name);
                                     if (this.attackEffect_flag == true
-                                        && (this.animation[this.controllerScript.attackAnimation_2.name].time > (this.animation[this.controllerScript.attackAnimation_2.name].length / this.controllerScript.attack_time))) {
+                                        && (this.animation[this.controllerScript.attackAnimation_2.name].time > (this.animation[this.controllerScript.attackAnimation_2.name].length / this.controllerScript.attack_time_2))) {
                                         this.controllerScript.Attack_Effect(this.attack_animation_cur);
                                         this.attackEffect_flag = false;
                                     }

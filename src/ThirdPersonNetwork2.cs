@@ -97,9 +97,9 @@ public class ThirdPersonNetwork2 : Photon.MonoBehaviour {
             this.correctPlayerPos = ((Vector3)(stream.ReceiveNext()));
             this.correctPlayerRot = ((Quaternion)(stream.ReceiveNext()));
             if ((this.temp_hp > this.controllerScript.hp)) {
-                this.temp_hp = this.controllerScript.hp;
                 this.gameObject.SendMessage("Blood", SendMessageOptions.DontRequireReceiver);
             }
+            this.temp_hp = this.controllerScript.hp;
         }
     }
 

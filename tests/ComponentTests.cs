@@ -161,7 +161,7 @@ public class ComponentTests : SceneTest
     }
 
     [Fact]
-    public void SimpleMove_moves_with_the_axes_and_rises_while_jump_is_held()
+    public void SimpleMove_moves_with_the_axes_rises_while_jump_is_held_and_falls_back_to_the_ground()
     {
         var walker = Add<SimpleMove>("Walker");
         walker.gameObject.AddComponent<CharacterController>();
@@ -172,6 +172,11 @@ public class ComponentTests : SceneTest
         Input.SetButton("Jump", true);
         Engine.Run(0.5f);
         Assert.Equal(4f, walker.transform.position.y, 1);
+        Input.SetButton("Jump", false);
+        Engine.Run(0.2f);
+        Assert.InRange(walker.transform.position.y, 5f, 5.3f);
+        Engine.Run(1);
+        Assert.Equal(0f, walker.transform.position.y);
     }
 
     [Fact]

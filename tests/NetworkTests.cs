@@ -44,10 +44,13 @@ public class NetworkTests : SceneTest
         Assert.Equal(new Vector3(3, 0, 4), remote.transform.position);
         Assert.True(remote.animation.IsPlaying("walk"));
         Assert.Equal(0, Count("Blood(Clone)"));
+        Send(owner.controllerScript, CharacterState.Walking, 100, new Vector3(3, 0, 4), owner.OnPhotonSerializeView, remote.OnPhotonSerializeView);
+        Send(owner.controllerScript, CharacterState.Walking, 90, new Vector3(3, 0, 4), owner.OnPhotonSerializeView, remote.OnPhotonSerializeView);
+        Assert.Equal(1, Count("Blood(Clone)"));
 
         Send(owner.controllerScript, CharacterState.Death, 0, new Vector3(3, 0, 4), owner.OnPhotonSerializeView, remote.OnPhotonSerializeView);
         Engine.Run(0.2f);
-        Assert.Equal(1, Count("Blood(Clone)"));
+        Assert.Equal(2, Count("Blood(Clone)"));
         Assert.True(remote.animation.IsPlaying("death"));
         Assert.Equal(new[] { "Set_Death" }, ((Recorder)remote.GetComponent(typeof(Recorder))).got);
     }
@@ -71,6 +74,13 @@ public class NetworkTests : SceneTest
         Engine.Run(0.6f);
         Assert.Equal(2, Count("Bite(Clone)"));
         Assert.Equal(0, Count("Claw(Clone)"));
+        owner.controllerScript.attack_animation_cur = 1;
+        remote.controllerScript.attack_time_2 = 4;
+        Send(owner.controllerScript, CharacterState.Attack, 100, Vector3.zero, owner.OnPhotonSerializeView, remote.OnPhotonSerializeView);
+        Engine.Run(0.2f);
+        Assert.Equal(0, Count("Claw(Clone)"));
+        Engine.Run(0.1f);
+        Assert.Equal(1, Count("Claw(Clone)"));
     }
 
     [Fact]
@@ -88,5 +98,8 @@ public class NetworkTests : SceneTest
         Assert.Equal(2f, remote.transform.position.z, 1);
         Assert.True(remote.animation.IsPlaying("run"));
         Assert.Equal(1, Count("Blood(Clone)"));
+        Send(owner.controllerScript, CharacterState.Running, 100, new Vector3(0, 0, 2), owner.OnPhotonSerializeView, remote.OnPhotonSerializeView);
+        Send(owner.controllerScript, CharacterState.Running, 95, new Vector3(0, 0, 2), owner.OnPhotonSerializeView, remote.OnPhotonSerializeView);
+        Assert.Equal(2, Count("Blood(Clone)"));
     }
 }

@@ -81,6 +81,11 @@ public class PlayerTests : SceneTest
         Assert.True(player.animation.IsPlaying("death"));
         player.SendMessage("Damage", 20f);
         Assert.Equal(1, PlayerPrefs.GetInt("DEATH_COUNT"));
+        Engine.Reset();
+        PlayerPrefs.SetInt("STATUS_LEVEL_1", 150);
+        player = Player();
+        player.SendMessage("Damage", 20f);
+        Assert.Equal((100f, true), (player.hp, player.isControllable));
     }
 
     [Fact]
@@ -166,6 +171,27 @@ public class PlayerTests : SceneTest
         Assert.False(player.Check_Catch_Animal());
         Engine.Run(40);
         Assert.True(ragdoll != null);
+        Assert.Equal(CharacterState.Idle, player._characterState);
+        Assert.DoesNotContain(Engine.log, line => line.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void Player_eating_resumes_after_a_swing_and_stops_while_a_live_animal_is_in_reach()
+    {
+        ThirdPersonController player = Player();
+        RagdollAt(new Vector3(0, 0, 1));
+        Engine.Run(1);
+        Input.SetButton("Fire3", true);
+        Engine.Tick();
+        Input.SetButton("Fire3", false);
+        Engine.Run(1.5f);
+        Assert.Equal(CharacterState.Eating, player._characterState);
+        Assert.InRange(player.eat, 14f, 16f);
+        Weak_Animal_AI prey = HuntScene.Prey(new Vector3(1, 0, 0));
+        prey.runSpeed = prey.walkSpeed = 0;
+        Engine.Run(1);
+        Assert.Equal((CharacterState.Idle, 0f), (player._characterState, player.eat));
+        Assert.DoesNotContain(Engine.log, line => line.StartsWith("Exception"));
     }
 
     [Fact]

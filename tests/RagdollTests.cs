@@ -97,14 +97,14 @@ public class RagdollTests : SceneTest
     }
 
     [Fact]
-    public void Ragdoll_Humans_in_mission_28_hurts_the_player_eating_anything_but_the_buffalo()
+    public void Ragdoll_Humans_in_mission_28_kills_the_player_eating_anything_but_the_buffalo()
     {
         PlayerPrefs.SetInt("MISSION", 28);
-        var rabbit = (Ragdoll_Humans)Ragdoll().GetComponent(typeof(Ragdoll_Humans));
+        var rabbit = (Ragdoll_Humans)Ragdoll(x: 1).GetComponent(typeof(Ragdoll_Humans));
         var buffalo = (Ragdoll_Humans)Ragdoll("WaterBuffalo Ragdoll").GetComponent(typeof(Ragdoll_Humans));
         Engine.Tick();
         Assert.Equal((-1000f, 10f), (rabbit.heal, buffalo.heal));
-        rabbit.Start_Destroy();
-        Assert.Equal(CharacterState.Death, player._characterState);
+        Engine.Run(11);
+        Assert.Equal((CharacterState.Death, 0f), (player._characterState, player.hp));
     }
 }
