@@ -391,7 +391,7 @@ public class Weak_Animal_AI : MonoBehaviour {
         {
             skin.enabled = false;
             if (positionEffect)
-                positionEffect.SetActive(skin.enabled);
+                positionEffect.SetActive(tag == "Target" ? skin.enabled : !skin.enabled);
         }
         else
         {

@@ -31,7 +31,9 @@ public class _ExtraShaders_Dissolve : MonoBehaviour {
 	public virtual void Reset()
 	{
 		m_fTime = 0;
-		m_Mat.SetFloat("_SliceAmount", m_fTime);
+		// The editor calls Reset when the component is added, before Start has taken the material.
+		if (m_Mat)
+			m_Mat.SetFloat("_SliceAmount", m_fTime);
 	}
 
 	public virtual void Main() { }

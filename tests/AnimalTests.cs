@@ -17,10 +17,15 @@ public class AnimalTests : SceneTest
     public void Prey_flees_from_the_player_within_its_range()
     {
         var (prey, player) = Hunt(8);
+        prey.positionEffect = HuntScene.Child(prey.gameObject, "Marker");
         Engine.Run(1);
         Assert.Equal(CharacterState.Running, prey._characterState);
         Assert.True(prey.transform.position.z > 8);
         Assert.True(prey.animation == null);
+        Assert.False(prey.positionEffect.activeSelf);
+        prey.visible_distance = 5;
+        Engine.Tick();
+        Assert.True(prey.positionEffect.activeSelf);
     }
 
     [Fact]
