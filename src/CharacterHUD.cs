@@ -38,9 +38,9 @@ public class CharacterHUD : MonoBehaviour
     public virtual void Start()
     {
         var targetObj = GameObject.FindGameObjectWithTag("Player");
-        if (((bool)(targetObj)))
+        if (targetObj)
         {
-            target = ((Transform)(targetObj.GetComponent(typeof(Transform))));
+            target = (Transform)targetObj.GetComponent(typeof(Transform));
         }
         ;
     }
@@ -56,9 +56,9 @@ public class CharacterHUD : MonoBehaviour
         if (target == null)
         {
             var targetObj = GameObject.FindGameObjectWithTag("Player");
-            if (((bool)(targetObj)))
+            if (targetObj)
             {
-                target = ((Transform)(targetObj.GetComponent(typeof(Transform))));
+                target = (Transform)targetObj.GetComponent(typeof(Transform));
             }
             ;
         }
@@ -73,57 +73,57 @@ public class CharacterHUD : MonoBehaviour
             GUI.skin = Skin;
         }
         ;
-        var point = Camera.main.WorldToScreenPoint(((Transform)(gameObject.transform)).position);
-        var _dir = (((Transform)(Camera.main.transform)).position - ((Transform)(transform)).position).normalized;
+        var point = Camera.main.WorldToScreenPoint(gameObject.transform.position);
+        var _dir = (Camera.main.transform.position - transform.position).normalized;
         // _dir points from this character to the camera. A dot of 0.6 or more means the character
         // lies roughly behind the camera, where its projected point would be mirrored, so no bar
         // is drawn.
-        var dotCheck = Vector3.Dot(_dir, ((Transform)(Camera.main.transform)).forward);
-        if (((dotCheck >= ((float)(0.6f))) == false))
+        var dotCheck = Vector3.Dot(_dir, Camera.main.transform.forward);
+        if (!(dotCheck >= 0.6f))
         {
-            var dist = ((Transform)(transform)).position - ((Transform)(target)).position;
+            var dist = transform.position - target.position;
             // AlwayShow ignores DistanceShow. The distance is measured to the player, not to the
             // camera.
-            if (((bool)(AlwayShow)) || (dist.magnitude <= this.DistanceShow))
+            if (AlwayShow || (dist.magnitude <= this.DistanceShow))
             {
                 // GUI y runs downward, so the screen y is flipped. The 42x28 group is centred on
                 // the point horizontally and starts 20 px below it.
-                GUI.BeginGroup(new Rect(((float)(((float)(point.x)) - 21f)), ((float)(((float)(Screen.height)) - ((float)(point.y)) + 20f)), 42, 28));
-                if (((bool)(character)))
+                GUI.BeginGroup(new Rect(point.x - 21f, Screen.height - point.y + 20f, 42, 28));
+                if (character)
                 {
                     // The bar is 40 px at full health: 50 of 100 HP gives 20 px. Only the first
                     // assigned character reference is drawn.
-                    GUI.DrawTexture(new Rect(0, 0, ((float)((40f / character.HPmax) * ((float)(character.health)))), 5), ((Texture)(Bar_hp)));
+                    GUI.DrawTexture(new Rect(0, 0, 40f / character.HPmax * character.health, 5), Bar_hp);
                 }
                 else
                 {
-                    if (((bool)(character2)))
+                    if (character2)
                     {
-                        GUI.DrawTexture(new Rect(0, 0, ((float)((40f / character2.HPmax) * ((float)(character2.health)))), 5), ((Texture)(Bar_hp)));
+                        GUI.DrawTexture(new Rect(0, 0, 40f / character2.HPmax * character2.health, 5), Bar_hp);
                     }
                     else
                     {
-                        if (((bool)(character3)))
+                        if (character3)
                         {
-                            GUI.DrawTexture(new Rect(0, 0, ((float)((40f / character3.hpmax) * ((float)(character3.hp)))), 5), ((Texture)(Bar_hp)));
+                            GUI.DrawTexture(new Rect(0, 0, 40f / character3.hpmax * character3.hp, 5), Bar_hp);
                         }
                         else
                         {
-                            if (((bool)(character4)))
+                            if (character4)
                             {
-                                GUI.DrawTexture(new Rect(0, 0, ((float)((40f / character4.HPmax) * character4.health)), 5), ((Texture)(Bar_hp)));
+                                GUI.DrawTexture(new Rect(0, 0, 40f / character4.HPmax * character4.health, 5), Bar_hp);
                             }
                             else
                             {
-                                if (((bool)(character5)))
+                                if (character5)
                                 {
-                                    GUI.DrawTexture(new Rect(0, 0, ((float)((40f / character5.hpmax) * ((float)(character5.hp)))), 5), ((Texture)(Bar_hp)));
+                                    GUI.DrawTexture(new Rect(0, 0, 40f / character5.hpmax * character5.hp, 5), Bar_hp);
                                 }
                                 else
                                 {
-                                    if (((bool)(character6)))
+                                    if (character6)
                                     {
-                                        GUI.DrawTexture(new Rect(0, 0, ((float)((40f / character6.hpmax) * ((float)(character6.hp)))), 5), ((Texture)(Bar_hp)));
+                                        GUI.DrawTexture(new Rect(0, 0, 40f / character6.hpmax * character6.hp, 5), Bar_hp);
                                     }
                                 }
                             }

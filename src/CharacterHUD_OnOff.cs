@@ -11,7 +11,7 @@ public class CharacterHUD_OnOff : MonoBehaviour
     {
         // This sets the flag on every CharacterHUD in the scene, but it toggles RadarArrows only
         // on this object.
-        CharacterHUD[] list = (((CharacterHUD[])(Object.FindObjectsOfType((typeof(CharacterHUD))))) as CharacterHUD[]);
+        CharacterHUD[] list = (CharacterHUD[])Object.FindObjectsOfType(typeof(CharacterHUD));
         {
             var huds = list;
             for (int i = 0; (i < huds.Length); ++i)
@@ -21,7 +21,7 @@ public class CharacterHUD_OnOff : MonoBehaviour
             }
         }
         ;
-        var radarArrows = ((RadarArrows)(GetComponent((typeof(RadarArrows)))));
+        var radarArrows = (RadarArrows)GetComponent(typeof(RadarArrows));
         if (radarArrows)
         {
             radarArrows.enabled = flag;

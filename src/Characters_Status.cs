@@ -19,16 +19,16 @@ public class Characters_Status : MonoBehaviour
 
     public virtual void Damage(float damage)
     {
-        Instantiate(BloodEffect, ((Transform)(transform)).position, ((Transform)(transform)).rotation);
+        Instantiate(BloodEffect, transform.position, transform.rotation);
         hp -= damage;
         // Health is clamped at zero, so every hit that reaches zero sends Set_GameOver, including
         // further hits after death.
-        if (((float)(hp) > ((float)(0)) == false))
+        if (!(hp > 0))
         {
             hp = 0;
         }
         ;
-        if (((float)(hp) <= ((float)(0))))
+        if (hp <= 0)
         {
             Camera.main.SendMessage("Set_GameOver", true, SendMessageOptions.DontRequireReceiver);
         }

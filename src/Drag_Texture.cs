@@ -11,42 +11,36 @@ public class Drag_Texture : MonoBehaviour
 
     public virtual void Start()
     {
-        if (((bool)(check_screen_width)))
+        if (check_screen_width)
         {
             // The texture is stretched to full screen width and shifted left by half, so it spans
             // the screen centred on its anchor.
-            var screenWidth = Screen.width;
             Rect widthInset = guiTexture.pixelInset;
-            widthInset.width = ((float)(screenWidth));
+            widthInset.width = Screen.width;
             guiTexture.pixelInset = widthInset;
-            var screenWidthHalf = -Screen.width / 2;
             Rect xInset = guiTexture.pixelInset;
-            xInset.x = ((float)(screenWidthHalf));
+            xInset.x = -Screen.width / 2;
             guiTexture.pixelInset = xInset;
         }
         else
         {
             // Width scales from a 480-wide layout: a 100 px inset on a 960 px screen becomes 200
             // px, then it is recentred.
-            var screenWidth = ((guiTexture.pixelInset.width) * ((Screen.width) / 480f));
             Rect widthInset = guiTexture.pixelInset;
-            widthInset.width = screenWidth;
+            widthInset.width = guiTexture.pixelInset.width * (Screen.width / 480f);
             guiTexture.pixelInset = widthInset;
-            var screenWidthHalf = -guiTexture.pixelInset.width / 2f;
             Rect xInset = guiTexture.pixelInset;
-            xInset.x = screenWidthHalf;
+            xInset.x = -guiTexture.pixelInset.width / 2f;
             guiTexture.pixelInset = xInset;
         }
         ;
         // Height and y scale from a 320-high layout in both branches: y 40 on a 640 px screen
         // becomes 80.
-        var screenHeight = ((guiTexture.pixelInset.height) * ((Screen.height) / 320f));
         Rect heightInset = guiTexture.pixelInset;
-        heightInset.height = screenHeight;
+        heightInset.height = guiTexture.pixelInset.height * (Screen.height / 320f);
         guiTexture.pixelInset = heightInset;
-        var screenY = ((guiTexture.pixelInset.y) * ((Screen.height) / 320f));
         Rect yInset = guiTexture.pixelInset;
-        yInset.y = screenY;
+        yInset.y = guiTexture.pixelInset.y * (Screen.height / 320f);
         guiTexture.pixelInset = yInset;
     }
 

@@ -36,17 +36,17 @@ public class Eagle : MonoBehaviour
         if (((death_flag) == false))
         {
             death_flag = true;
-            if (((bool)(GameObject.Find("Info"))))
+            if (GameObject.Find("Info"))
             {
                 GameObject.Find("Info").SendMessage("Hunt", type, SendMessageOptions.DontRequireReceiver);
             }
             ;
-            if (((bool)(player)))
+            if (player)
             {
                 player.SendMessage("_TriggerExit", SendMessageOptions.DontRequireReceiver);
             }
             ;
-            Instantiate(ragdoll, ((Transform)(transform)).position, ((Transform)(transform)).rotation);
+            Instantiate(ragdoll, transform.position, transform.rotation);
             Destroy(gameObject);
         }
         ;

@@ -18,7 +18,7 @@ public class FPS : MonoBehaviour
     public virtual void Start()
     {
         // Without a GUIText there is nowhere to show the count, so the component disables itself.
-        if (((bool)(guiText)) == false)
+        if (!guiText)
         {
             print("FramesPerSecond needs a GUIText component!");
             enabled = false;

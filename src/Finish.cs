@@ -21,8 +21,8 @@ public class Finish : MonoBehaviour
 
     public virtual void Start()
     {
-        target_0 = ((Transform)(GameObject.FindGameObjectWithTag("Player").GetComponent((typeof(Transform)))));
-        target_1 = ((Transform)(GameObject.FindGameObjectWithTag("OurWolf").GetComponent((typeof(Transform)))));
+        target_0 = (Transform)GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Transform));
+        target_1 = (Transform)GameObject.FindGameObjectWithTag("OurWolf").GetComponent(typeof(Transform));
     }
 
     public virtual void OnTriggerEnter(Collider other)

@@ -35,7 +35,7 @@ public class LoadParticle : MonoBehaviour
         // After that, one particle spawns every load_time, 1.3 s.
         if ((((Time.time < (create_time + load_time)) == false)))
         {
-            Instantiate(particle, ((Transform)(transform)).position, ((Transform)(transform)).rotation);
+            Instantiate(particle, transform.position, transform.rotation);
             create_time = Time.time;
         }
         ;

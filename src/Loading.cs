@@ -17,7 +17,7 @@ public class Loading : MonoBehaviour
 
     public virtual void Start()
     {
-        ((Transform)(transform)).position = new Vector3(0.5f, 0.5f, 11);
+        transform.position = new Vector3(0.5f, 0.5f, 11);
         this.Loading_Scene();
     }
 
@@ -30,12 +30,12 @@ public class Loading : MonoBehaviour
         ;
         // A depth of -100 draws this over GUI with higher depth values.
         GUI.depth = -100;
-        if (((bool)(fadeOutTexture)))
+        if (fadeOutTexture)
         {
-            GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), ((Texture)(fadeOutTexture)));
+            GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), fadeOutTexture);
         }
         ;
-        GUI.DrawTexture(new Rect(((float)((Screen.width / 2) - (loading_Texture[loading_count].width / 2))), ((float)((Screen.height / 2) - (loading_Texture[loading_count].height / 2))), ((float)(loading_Texture[loading_count].width)), ((float)(loading_Texture[loading_count].height))), ((Texture)(loading_Texture[loading_count])));
+        GUI.DrawTexture(new Rect(Screen.width / 2 - loading_Texture[loading_count].width / 2, Screen.height / 2 - loading_Texture[loading_count].height / 2, loading_Texture[loading_count].width, loading_Texture[loading_count].height), loading_Texture[loading_count]);
         // The frame advances once per OnGUI call, which Unity can make several times a frame.
         // Animation speed follows the GUI event rate, not time, and wraps to 0 after the last
         // texture.

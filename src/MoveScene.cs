@@ -20,16 +20,16 @@ public class MoveScene : MonoBehaviour
         {
             key_flag = true;
             GameObject loading = GameObject.FindWithTag("FadeInOut");
-            if (((bool)(loading)))
+            if (loading)
             {
                 loading.SendMessage("fadeOut");
             }
             ;
             // The loading object and the level load start two seconds after fadeOut is sent.
             yield return new WaitForSeconds(2);
-            if (((bool)(loading_process)))
+            if (loading_process)
             {
-                GameObject _loading_process = ((GameObject)(Instantiate(loading_process, Vector3.zero, ((Transform)(transform)).rotation)));
+                Instantiate(loading_process, Vector3.zero, transform.rotation);
             }
             ;
             AsyncOperation async = Application.LoadLevelAsync(scene);

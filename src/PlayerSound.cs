@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[RequireComponent((typeof(AudioSource)))]
+[RequireComponent(typeof(AudioSource))]
 public class PlayerSound : MonoBehaviour
 {
 
@@ -22,7 +22,7 @@ public class PlayerSound : MonoBehaviour
     {
         this.audio.pitch = audio_pitch;
         this.audio.volume = audio_volume;
-        this.audio.panLevel = ((float)(panLevel));
+        this.audio.panLevel = panLevel;
         // No bounds check here, so num must be a valid index into audio_clip.
         AudioPlay(audio_clip[num], loop);
     }

@@ -13,7 +13,7 @@ public class Ragdoll_AddForce : MonoBehaviour
     {
         Vector3 force = default(Vector3);
         var type = PlayerPrefs.GetInt("GAME_TYPE");
-        var rigidbody = ((Rigidbody)(transform.GetComponentInChildren((typeof(Rigidbody)))));
+        var rigidbody = (Rigidbody)transform.GetComponentInChildren(typeof(Rigidbody));
         // Game types 0 and 1 without NETWORK pick a force from the player's current attack. Every
         // other case picks one of three pushes at random.
         if (((type == 0) || (type == 1)) && (PlayerPrefs.GetInt("NETWORK") == 0))
@@ -25,8 +25,8 @@ public class Ragdoll_AddForce : MonoBehaviour
                 return;
             }
             ;
-            var ps = ((ThirdPersonController)(GameObject.FindWithTag("Player").GetComponent((typeof(ThirdPersonController))))) as ThirdPersonController;
-            if (((bool)(ps)))
+            var ps = (ThirdPersonController)GameObject.FindWithTag("Player").GetComponent(typeof(ThirdPersonController));
+            if (ps)
             {
                 force = Vector3.zero;
                 // Integer Random.Range excludes its max, so rnd is 0 or 1 here and 0 to 2 in the

@@ -28,7 +28,7 @@ public class Ragdoll_Fish : MonoBehaviour
             return;
         }
         ;
-        Vector3 pos = ((Transform)(transform)).position;
+        Vector3 pos = transform.position;
         // The splash is always placed at y 0.8, whatever height the fish entered at.
         pos.y = 0.8f;
         Instantiate(particle, pos, Quaternion.identity);

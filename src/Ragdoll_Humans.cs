@@ -41,8 +41,8 @@ public class Ragdoll_Humans : MonoBehaviour
         else
         {
             time_destroy_start = Time.time;
-            player = ((Transform)(GameObject.FindWithTag("Player").GetComponent((typeof(Transform)))));
-            player_controller = ((ThirdPersonController)(player.GetComponent((typeof(ThirdPersonController)))));
+            player = (Transform)GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
+            player_controller = (ThirdPersonController)player.GetComponent(typeof(ThirdPersonController));
             mission = PlayerPrefs.GetInt("MISSION");
             // For GAME_TYPE 1, the mission is read from OPEN_MISSION instead.
             if (PlayerPrefs.GetInt("GAME_TYPE") == 1)

@@ -11,9 +11,9 @@ public class Resolution : MonoBehaviour
     {
         // Only screens of at most 960x640 drop to 480x320 fullscreen; larger ones keep their
         // resolution.
-        if (((float)(Screen.width) <= ((float)(960))))
+        if (Screen.width <= 960)
         {
-            if (((float)(Screen.height) <= ((float)(640))))
+            if (Screen.height <= 640)
             {
                 Screen.SetResolution(480, 320, true);
             }

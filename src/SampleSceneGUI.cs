@@ -39,48 +39,48 @@ public class SampleSceneGUI : MonoBehaviour {
     public virtual void OnGUI() {
         // The skin is set before drawing so every control below uses it.
         GUI.skin = this.mySkin;
-        GUI.Label(new Rect(((float)(70)), ((float)(10)), ((float)(200)), ((float)(30))), "FT_BloodEffect_Vol01");
+        GUI.Label(new Rect(70, 10, 200, 30), "FT_BloodEffect_Vol01");
         // Buttons carry no text. The effect name is the tooltip, which the bottom label shows
         // while the pointer hovers.
-        if (GUI.Button(new Rect(((float)(10)), ((float)(40)), ((float)(20)), ((float)(20))), new GUIContent(string.Empty, "Blood_Explosion"))) {
+        if (GUI.Button(new Rect(10, 40, 20, 20), new GUIContent(string.Empty, "Blood_Explosion"))) {
             // Every effect spawns on the world Y axis at its own height, unrotated. effect05 sits
             // at the origin, effect11 at 0.5.
-            Object.Instantiate(this.effect01, new Vector3(((float)(0)), 1.1F, ((float)(0))), Quaternion.Euler(((float)(0)), ((float)(0)), ((float)(0))));
+            Object.Instantiate(this.effect01, new Vector3(0, 1.1F, 0), Quaternion.Euler(0, 0, 0));
         }
-        if (GUI.Button(new Rect(((float)(40)), ((float)(40)), ((float)(20)), ((float)(20))), new GUIContent(string.Empty, "Blood_FallDown"))) {
-            Object.Instantiate(this.effect02, new Vector3(((float)(0)), 2.1F, ((float)(0))), Quaternion.Euler(((float)(0)), ((float)(0)), ((float)(0))));
+        if (GUI.Button(new Rect(40, 40, 20, 20), new GUIContent(string.Empty, "Blood_FallDown"))) {
+            Object.Instantiate(this.effect02, new Vector3(0, 2.1F, 0), Quaternion.Euler(0, 0, 0));
         }
-        if (GUI.Button(new Rect(((float)(70)), ((float)(40)), ((float)(20)), ((float)(20))), new GUIContent(string.Empty, "Blood_Myst_Cone"))) {
-            Object.Instantiate(this.effect03, new Vector3(((float)(0)), 1.5F, ((float)(0))), Quaternion.Euler(((float)(0)), ((float)(0)), ((float)(0))));
+        if (GUI.Button(new Rect(70, 40, 20, 20), new GUIContent(string.Empty, "Blood_Myst_Cone"))) {
+            Object.Instantiate(this.effect03, new Vector3(0, 1.5F, 0), Quaternion.Euler(0, 0, 0));
         }
-        if (GUI.Button(new Rect(((float)(100)), ((float)(40)), ((float)(20)), ((float)(20))), new GUIContent(string.Empty, "Blood_Myst_Sphere"))) {
-            Object.Instantiate(this.effect04, new Vector3(((float)(0)), 1.5F, ((float)(0))), Quaternion.Euler(((float)(0)), ((float)(0)), ((float)(0))));
+        if (GUI.Button(new Rect(100, 40, 20, 20), new GUIContent(string.Empty, "Blood_Myst_Sphere"))) {
+            Object.Instantiate(this.effect04, new Vector3(0, 1.5F, 0), Quaternion.Euler(0, 0, 0));
         }
-        if (GUI.Button(new Rect(((float)(130)), ((float)(40)), ((float)(20)), ((float)(20))), new GUIContent(string.Empty, "Blood_Object"))) {
-            Object.Instantiate(this.effect05, new Vector3(((float)(0)), ((float)(0)), ((float)(0))), Quaternion.Euler(((float)(0)), ((float)(0)), ((float)(0))));
+        if (GUI.Button(new Rect(130, 40, 20, 20), new GUIContent(string.Empty, "Blood_Object"))) {
+            Object.Instantiate(this.effect05, new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0));
         }
-        if (GUI.Button(new Rect(((float)(160)), ((float)(40)), ((float)(20)), ((float)(20))), new GUIContent(string.Empty, "Blood_Splash_Cone"))) {
-            Object.Instantiate(this.effect06, new Vector3(((float)(0)), 1.5F, ((float)(0))), Quaternion.Euler(((float)(0)), ((float)(0)), ((float)(0))));
+        if (GUI.Button(new Rect(160, 40, 20, 20), new GUIContent(string.Empty, "Blood_Splash_Cone"))) {
+            Object.Instantiate(this.effect06, new Vector3(0, 1.5F, 0), Quaternion.Euler(0, 0, 0));
         }
-        if (GUI.Button(new Rect(((float)(190)), ((float)(40)), ((float)(20)), ((float)(20))), new GUIContent(string.Empty, "Blood_Splash_Sphere"))) {
-            Object.Instantiate(this.effect07, new Vector3(((float)(0)), 1.5F, ((float)(0))), Quaternion.Euler(((float)(0)), ((float)(0)), ((float)(0))));
+        if (GUI.Button(new Rect(190, 40, 20, 20), new GUIContent(string.Empty, "Blood_Splash_Sphere"))) {
+            Object.Instantiate(this.effect07, new Vector3(0, 1.5F, 0), Quaternion.Euler(0, 0, 0));
         }
         // The second row starts at y 70. Buttons are 20 px squares on a 30 px grid.
-        if (GUI.Button(new Rect(((float)(10)), ((float)(70)), ((float)(20)), ((float)(20))), new GUIContent(string.Empty, "Blood_Splash01"))) {
-            Object.Instantiate(this.effect08, new Vector3(((float)(0)), 1.5F, ((float)(0))), Quaternion.Euler(((float)(0)), ((float)(0)), ((float)(0))));
+        if (GUI.Button(new Rect(10, 70, 20, 20), new GUIContent(string.Empty, "Blood_Splash01"))) {
+            Object.Instantiate(this.effect08, new Vector3(0, 1.5F, 0), Quaternion.Euler(0, 0, 0));
         }
-        if (GUI.Button(new Rect(((float)(40)), ((float)(70)), ((float)(20)), ((float)(20))), new GUIContent(string.Empty, "Blood_Splash02"))) {
-            Object.Instantiate(this.effect09, new Vector3(((float)(0)), 1.5F, ((float)(0))), Quaternion.Euler(((float)(0)), ((float)(0)), ((float)(0))));
+        if (GUI.Button(new Rect(40, 70, 20, 20), new GUIContent(string.Empty, "Blood_Splash02"))) {
+            Object.Instantiate(this.effect09, new Vector3(0, 1.5F, 0), Quaternion.Euler(0, 0, 0));
         }
-        if (GUI.Button(new Rect(((float)(70)), ((float)(70)), ((float)(20)), ((float)(20))), new GUIContent(string.Empty, "Blood_Splash03"))) {
-            Object.Instantiate(this.effect10, new Vector3(((float)(0)), 1.5F, ((float)(0))), Quaternion.Euler(((float)(0)), ((float)(0)), ((float)(0))));
+        if (GUI.Button(new Rect(70, 70, 20, 20), new GUIContent(string.Empty, "Blood_Splash03"))) {
+            Object.Instantiate(this.effect10, new Vector3(0, 1.5F, 0), Quaternion.Euler(0, 0, 0));
         }
-        if (GUI.Button(new Rect(((float)(100)), ((float)(70)), ((float)(20)), ((float)(20))), new GUIContent(string.Empty, "Blood_Splash04"))) {
-            Object.Instantiate(this.effect11, new Vector3(((float)(0)), 0.5F, ((float)(0))), Quaternion.Euler(((float)(0)), ((float)(0)), ((float)(0))));
+        if (GUI.Button(new Rect(100, 70, 20, 20), new GUIContent(string.Empty, "Blood_Splash04"))) {
+            Object.Instantiate(this.effect11, new Vector3(0, 0.5F, 0), Quaternion.Euler(0, 0, 0));
         }
         // This is drawn after all buttons so GUI.tooltip already holds the hovered button's name.
         // It sits 30 px above the screen bottom.
-        GUI.Label(new Rect(((float)(10)), ((float)(Screen.height - 30)), ((float)(200)), ((float)(30))), GUI.tooltip);
+        GUI.Label(new Rect(10, Screen.height - 30, 200, 30), GUI.tooltip);
     }
     
     public virtual void Main() {

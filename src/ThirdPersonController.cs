@@ -284,7 +284,7 @@ public class ThirdPersonController : MonoBehaviour
 				GameObject.Find("Button Attack").SendMessageUpwards("SetTarget", gameObject, SendMessageOptions.DontRequireReceiver);
 			}
 		}
-		if ((bool)((CharacterController)GetComponent(typeof(CharacterController))))
+		if ((CharacterController)GetComponent(typeof(CharacterController)))
 		{
 			((CharacterController)GetComponent(typeof(CharacterController))).detectCollisions = false;
 		}
@@ -322,13 +322,13 @@ public class ThirdPersonController : MonoBehaviour
 		level_strength = PlayerPrefs.GetInt("STATUS_LEVEL_3");
 		Debug.Log(RuntimeServices.op_Addition("level_attack: ", level_attack));
 		Debug.Log(RuntimeServices.op_Addition("level_defence: ", level_defence));
-		damage += damage * ((float)level_attack * 0.01f);
+		damage += damage * (level_attack * 0.01f);
 		gameObject.SendMessage("Set_Damage", damage, SendMessageOptions.DontRequireReceiver);
 		Debug.Log(RuntimeServices.op_Addition("damage: ", damage));
-		attackAnimationSpeed += (float)level_attack_speed * 0.1f;
+		attackAnimationSpeed += level_attack_speed * 0.1f;
 		PlayerControll_Send_AttackAnimationSpeed();
 		// With strength level 5 and hpmax 100, hpmax becomes 110.
-		hpmax += hpmax * (float)level_strength * 0.02f;
+		hpmax += hpmax * level_strength * 0.02f;
 		// Any negative stored level drops max health to 1 after the bonuses have already been
 		// applied.
 		if (level_attack < 0 || level_defence < 0 || level_attack_speed < 0 || level_strength < 0)
@@ -483,11 +483,11 @@ public class ThirdPersonController : MonoBehaviour
 		Vector3 vector = moveDirection * moveSpeed + new Vector3(0f, verticalSpeed, 0f) + inAirVelocity;
 		vector *= Time.deltaTime;
 		CharacterController characterController = (CharacterController)GetComponent(typeof(CharacterController));
-		if ((bool)characterController)
+		if (characterController)
 		{
 			collisionFlags = characterController.Move(vector);
 		}
-		if ((bool)_animation)
+		if (_animation)
 		{
 			if (_characterState == CharacterState.Attack)
 			{
@@ -495,19 +495,19 @@ public class ThirdPersonController : MonoBehaviour
 				_animation[attackAnimation_2.name].speed = attackAnimationSpeed;
 				// The hit lands once per swing, at 1/attack_time of the clip length; with the
 				// default 2 that is halfway through.
-				if (attackEffect_flag && ((attack_animation_cur == 0 && ((Component)this).animation[attackAnimation.name].time >= ((Component)this).animation[attackAnimation.name].length / attack_time) || (attack_animation_cur == 1 && !(((Component)this).animation[attackAnimation_2.name].time < ((Component)this).animation[attackAnimation_2.name].length / attack_time_2))))
+				if (attackEffect_flag && ((attack_animation_cur == 0 && animation[attackAnimation.name].time >= animation[attackAnimation.name].length / attack_time) || (attack_animation_cur == 1 && !(animation[attackAnimation_2.name].time < animation[attackAnimation_2.name].length / attack_time_2))))
 				{
-					if ((bool)attackAnimal)
+					if (attackAnimal)
 					{
 						moveDirection = attackAnimal.transform.position - transform.position;
 						moveDirection.y = 0f;
 					}
-					if ((bool)attack_position)
+					if (attack_position)
 					{
 						Vector3 vector2 = attack_position.position;
 					}
 					attackEffect_flag = false;
-					if (attackAnimal_flag && (bool)attackAnimal)
+					if (attackAnimal_flag && attackAnimal)
 					{
 						// Damage is sent only if a target animal is still inside the trigger at
 						// the hit moment.
@@ -516,7 +516,7 @@ public class ThirdPersonController : MonoBehaviour
 				}
 				// The attack ends when the current clip reaches its length or when no animation is
 				// playing.
-				if ((attack_animation_cur == 0 && ((Component)this).animation[attackAnimation.name].time >= ((Component)this).animation[attackAnimation.name].length) || !_animation.isPlaying || (attack_animation_cur == 1 && ((Component)this).animation[attackAnimation_2.name].time >= ((Component)this).animation[attackAnimation_2.name].length) || !_animation.isPlaying)
+				if ((attack_animation_cur == 0 && animation[attackAnimation.name].time >= animation[attackAnimation.name].length) || !_animation.isPlaying || (attack_animation_cur == 1 && animation[attackAnimation_2.name].time >= animation[attackAnimation_2.name].length) || !_animation.isPlaying)
 				{
 					AttackOFF();
 				}
@@ -628,7 +628,7 @@ public class ThirdPersonController : MonoBehaviour
 			Blood();
 			// Defence cuts damage by 1% per level; level 10 turns 20 damage into 18. At 100 or
 			// more the result is not positive and is scaled by 0.1.
-			damage -= damage * ((float)level_defence * 0.01f);
+			damage -= damage * (level_defence * 0.01f);
 			if (!(damage > 0f))
 			{
 				damage *= 0.1f;
@@ -790,7 +790,7 @@ public class ThirdPersonController : MonoBehaviour
 			eat_animal = other;
 			_characterState = CharacterState.Eating;
 			_animation.CrossFade(eatAnimation.name);
-			if ((bool)BloodEffect2)
+			if (BloodEffect2)
 			{
 				BloodEffect2.SetActive(true);
 			}
@@ -835,12 +835,12 @@ public class ThirdPersonController : MonoBehaviour
 			eat_enable = false;
 			eat_animal = null;
 			eat = 0f;
-			if ((bool)sound)
+			if (sound)
 			{
 				sound.AudioStop();
 			}
 			Camera.main.SendMessage("EndZoom", SendMessageOptions.DontRequireReceiver);
-			if ((bool)BloodEffect2)
+			if (BloodEffect2)
 			{
 				BloodEffect2.SetActive(false);
 			}
@@ -866,8 +866,8 @@ public class ThirdPersonController : MonoBehaviour
 		}
 		else if (eat_enable)
 		{
-			CatchPoint catchPoint = (CatchPoint)((Component)eat_animal).transform.root.gameObject.GetComponentInChildren(typeof(CatchPoint));
-			if (!(bool)catchPoint)
+			CatchPoint catchPoint = (CatchPoint)eat_animal.transform.root.gameObject.GetComponentInChildren(typeof(CatchPoint));
+			if (!catchPoint)
 			{
 				num = 0;
 			}
@@ -879,11 +879,11 @@ public class ThirdPersonController : MonoBehaviour
 				int length = array.Length;
 				while (num2 < length)
 				{
-					((Component)(Rigidbody)array[num2]).gameObject.layer = LayerMask.NameToLayer("Ragdoll_No_Eat");
+					array[num2].gameObject.layer = LayerMask.NameToLayer("Ragdoll_No_Eat");
 					num2++;
 				}
 				HingeJoint hingeJoint = (HingeJoint)GameObject.FindWithTag("Mouse").GetComponent(typeof(HingeJoint));
-				hingeJoint.connectedBody = (Rigidbody)((Component)catchPoint).gameObject.GetComponent(typeof(Rigidbody));
+				hingeJoint.connectedBody = (Rigidbody)catchPoint.gameObject.GetComponent(typeof(Rigidbody));
 				catch_animal = eat_animal.transform.root.gameObject;
 				catch_animal_flag = true;
 				// Ends the eating state after eat_animal has been read for the catch, since
@@ -892,7 +892,7 @@ public class ThirdPersonController : MonoBehaviour
 				if (mission == 10 || mission == 11 || mission == 17)
 				{
 					GameObject gameObject = GameObject.Find("Tigress_SittingIdle(Clone)");
-					if ((bool)gameObject)
+					if (gameObject)
 					{
 						gameObject.tag = "Target";
 					}
@@ -939,7 +939,7 @@ public class ThirdPersonController : MonoBehaviour
 	{
 		attack_flag = false;
 		_characterState = CharacterState.Idle;
-		if ((bool)sound)
+		if (sound)
 		{
 			sound.AudioStop();
 		}

@@ -95,7 +95,7 @@ public class ThirdPersonNetwork : Photon.MonoBehaviour {
     /// </summary>
     public virtual void OnPhotonSerializeView(PhotonStream stream , PhotonMessageInfo info) {
         if (stream.isWriting) {
-            stream.SendNext(((CharacterState)(this.controllerScript._characterState)));
+            stream.SendNext(this.controllerScript._characterState);
             stream.SendNext(this.controllerScript.attack_animation_cur);
             stream.SendNext(this.controllerScript.hp);
             stream.SendNext(this.transform.position);

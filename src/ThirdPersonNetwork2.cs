@@ -33,8 +33,8 @@ public class ThirdPersonNetwork2 : Photon.MonoBehaviour {
         // In this scene the PhotonView and this component are removed, and none of the setup below
         // runs.
         if ((Application.loadedLevelName == "Life Of Black Tiger Scene Animals")) {
-            Object.Destroy(((PhotonView)(this.GetComponent(typeof(PhotonView)))));
-            Object.Destroy(((ThirdPersonNetwork2)(this)));
+            Object.Destroy(this.GetComponent(typeof(PhotonView)));
+            Object.Destroy(this);
         }
         else {
             this.controllerScript = ((ThirdPersonController2)(this.GetComponent(typeof(ThirdPersonController2))));
@@ -86,7 +86,7 @@ public class ThirdPersonNetwork2 : Photon.MonoBehaviour {
     /// </summary>
     public virtual void OnPhotonSerializeView(PhotonStream stream , PhotonMessageInfo info) {
         if (stream.isWriting) {
-            stream.SendNext(((CharacterState)(this.controllerScript._characterState)));
+            stream.SendNext(this.controllerScript._characterState);
             stream.SendNext(this.controllerScript.hp);
             stream.SendNext(this.transform.position);
             stream.SendNext(this.transform.rotation);

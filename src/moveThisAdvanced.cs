@@ -90,7 +90,7 @@ public class moveThisAdvanced : MonoBehaviour {
         // gravityAdd accumulates as a world-Y velocity, independent of rotation. With gravity -10,
         // after 0.5 s it moves down 5 units per second.
         this.gravityAdd = (this.gravityAdd + (this.gravity * Time.deltaTime));
-        this.transform.Translate((new Vector3(((float)(0)), this.gravityAdd, ((float)(0))) * Time.deltaTime), Space.World);
+        this.transform.Translate((new Vector3(0, this.gravityAdd, 0) * Time.deltaTime), Space.World);
     }
     
     public virtual void Main() {
