@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using System;
 using System.Collections;
 using UnityEngine;
@@ -247,7 +246,7 @@ public class ThirdPersonController : MonoBehaviour
 	/// </summary>
 	public virtual void Awake()
 	{
-		float num = 0.8f;
+		float panLevel = 0.8f;
 		_PhotonView = (PhotonView)GetComponent(typeof(PhotonView));
 		if (Application.loadedLevelName == "Life Of Black Tiger Scene Animals")
 		{
@@ -269,8 +268,8 @@ public class ThirdPersonController : MonoBehaviour
 		}
 		select_animal = PlayerPrefs.GetInt("SELECT_ANIMAL_CUR");
 		sound = (PlayerSound)GetComponent(typeof(PlayerSound));
-		Debug.Log(RuntimeServices.op_Addition("network_flag: ", network_flag));
-		Debug.Log(RuntimeServices.op_Addition("GAME_TYPE: ", PlayerPrefs.GetInt("GAME_TYPE")));
+		Debug.Log("network_flag: " + network_flag);
+		Debug.Log("GAME_TYPE: " + PlayerPrefs.GetInt("GAME_TYPE"));
 		moveDirection = transform.TransformDirection(Vector3.forward);
 		_animation = (Animation)GetComponent(typeof(Animation));
 		// On the OSX editor no joystick is looked up, and later movement code reads the keyboard
@@ -297,7 +296,7 @@ public class ThirdPersonController : MonoBehaviour
 		if (_PhotonView.isMine)
 		{
 			// The float 0.8 is cast to int, so the third argument passed is 0.
-			sound.SetAudioPlay2(7, false, (int)num);
+			sound.SetAudioPlay2(7, false, (int)panLevel);
 		}
 	}
 
@@ -320,11 +319,11 @@ public class ThirdPersonController : MonoBehaviour
 		level_defence = PlayerPrefs.GetInt("STATUS_LEVEL_1");
 		level_attack_speed = PlayerPrefs.GetInt("STATUS_LEVEL_2");
 		level_strength = PlayerPrefs.GetInt("STATUS_LEVEL_3");
-		Debug.Log(RuntimeServices.op_Addition("level_attack: ", level_attack));
-		Debug.Log(RuntimeServices.op_Addition("level_defence: ", level_defence));
+		Debug.Log("level_attack: " + level_attack);
+		Debug.Log("level_defence: " + level_defence);
 		damage += damage * (level_attack * 0.01f);
 		gameObject.SendMessage("Set_Damage", damage, SendMessageOptions.DontRequireReceiver);
-		Debug.Log(RuntimeServices.op_Addition("damage: ", damage));
+		Debug.Log("damage: " + damage);
 		attackAnimationSpeed += level_attack_speed * 0.1f;
 		PlayerControll_Send_AttackAnimationSpeed();
 		// With strength level 5 and hpmax 100, hpmax becomes 110.
@@ -345,13 +344,13 @@ public class ThirdPersonController : MonoBehaviour
 
 	public virtual void UpdateSmoothedMovementDirection()
 	{
-		bool flag = IsGrounded();
-		Vector3 vector = cameraTransform.TransformDirection(Vector3.forward);
-		vector.y = 0f;
-		vector = vector.normalized;
+		bool grounded = IsGrounded();
+		Vector3 forward = cameraTransform.TransformDirection(Vector3.forward);
+		forward.y = 0f;
+		forward = forward.normalized;
 		// Camera right vector on the ground plane: forward (x,0,z) rotated a quarter turn about Y
 		// gives (z,0,-x).
-		Vector3 vector2 = new Vector3(vector.z, 0f, -vector.x);
+		Vector3 right = new Vector3(forward.z, 0f, -forward.x);
 		v = Input.GetAxisRaw("Vertical");
 		h = Input.GetAxisRaw("Horizontal");
 		if (Application.platform != RuntimePlatform.OSXEditor)
@@ -369,24 +368,24 @@ public class ThirdPersonController : MonoBehaviour
 		{
 			h = Input.GetAxisRaw("Horizontal");
 		}
-		Vector3 vector3 = h * vector2 + v * vector;
+		Vector3 targetDirection = h * right + v * forward;
 		// Direction and speed change only while grounded; in the air the previous moveSpeed
 		// carries on.
-		if (flag)
+		if (grounded)
 		{
-			if (vector3 != Vector3.zero)
+			if (targetDirection != Vector3.zero)
 			{
-				moveDirection = Vector3.RotateTowards(moveDirection, vector3, rotateSpeed * Time.deltaTime, 0f);
+				moveDirection = Vector3.RotateTowards(moveDirection, targetDirection, rotateSpeed * Time.deltaTime, 0f);
 				moveDirection = moveDirection.normalized;
 				// Overwritten just below by the Eating check, so only that later assignment
 				// decides the state.
 				_characterState = CharacterState.Idle;
 			}
-			float num = speedSmoothing * Time.deltaTime;
-			float num2 = Mathf.Min(vector3.magnitude, 1f);
+			float curSmooth = speedSmoothing * Time.deltaTime;
+			float targetSpeed = Mathf.Min(targetDirection.magnitude, 1f);
 			if (water_splash_flag)
 			{
-				water_splash_speed = num2;
+				water_splash_speed = targetSpeed;
 				if (!(transform.position.y <= 0.8f))
 				{
 					water_splash_speed = 0f;
@@ -402,14 +401,14 @@ public class ThirdPersonController : MonoBehaviour
 			}
 			if (attack_flag)
 			{
-				num2 = 0f;
+				targetSpeed = 0f;
 				_characterState = CharacterState.Attack;
 			}
 			else if (stamina > 0f && (Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift) || Input.touchCount > 1 || !(Mathf.Abs(v) + Mathf.Abs(h) <= 1f)))
 			{
 				// Running speed shrinks as hunger drops: at hunger 500 it is 6 - 0.5*2 = 5, at 0
 				// it is 4.
-				num2 *= runSpeed - (1f - hungry / 1000f) * 2f;
+				targetSpeed *= runSpeed - (1f - hungry / 1000f) * 2f;
 				_characterState = CharacterState.Running;
 				if (tutorial_flag)
 				{
@@ -418,16 +417,16 @@ public class ThirdPersonController : MonoBehaviour
 			}
 			else if (_characterState != CharacterState.Eating)
 			{
-				num2 *= walkSpeed;
+				targetSpeed *= walkSpeed;
 				_characterState = CharacterState.Walking;
 			}
 			if (_characterState == CharacterState.Eating)
 			{
-				num2 = 0f;
+				targetSpeed = 0f;
 			}
 			// Eases toward the target speed each frame instead of jumping to it; at 60 fps the
 			// step fraction is 10/60.
-			moveSpeed = Mathf.Lerp(moveSpeed, num2, num);
+			moveSpeed = Mathf.Lerp(moveSpeed, targetSpeed, curSmooth);
 		}
 	}
 
@@ -480,12 +479,12 @@ public class ThirdPersonController : MonoBehaviour
 		}
 		UpdateSmoothedMovementDirection();
 		ApplyGravity();
-		Vector3 vector = moveDirection * moveSpeed + new Vector3(0f, verticalSpeed, 0f) + inAirVelocity;
-		vector *= Time.deltaTime;
+		Vector3 movement = moveDirection * moveSpeed + new Vector3(0f, verticalSpeed, 0f) + inAirVelocity;
+		movement *= Time.deltaTime;
 		CharacterController characterController = (CharacterController)GetComponent(typeof(CharacterController));
 		if (characterController)
 		{
-			collisionFlags = characterController.Move(vector);
+			collisionFlags = characterController.Move(movement);
 		}
 		if (_animation)
 		{
@@ -501,10 +500,6 @@ public class ThirdPersonController : MonoBehaviour
 					{
 						moveDirection = attackAnimal.transform.position - transform.position;
 						moveDirection.y = 0f;
-					}
-					if (attack_position)
-					{
-						Vector3 vector2 = attack_position.position;
 					}
 					attackEffect_flag = false;
 					if (attackAnimal_flag && attackAnimal)
@@ -621,10 +616,10 @@ public class ThirdPersonController : MonoBehaviour
 
 	public virtual void Damage(float damage)
 	{
-		Debug.Log(RuntimeServices.op_Addition("isControllable: ", isControllable));
+		Debug.Log("isControllable: " + isControllable);
 		if (isControllable)
 		{
-			Debug.Log(RuntimeServices.op_Addition("Damage: ", damage));
+			Debug.Log("Damage: " + damage);
 			Blood();
 			// Defence cuts damage by 1% per level; level 10 turns 20 damage into 18. At 100 or
 			// more the result is not positive and is scaled by 0.1.
@@ -693,32 +688,32 @@ public class ThirdPersonController : MonoBehaviour
 	/// </summary>
 	public virtual void Hunting(Collider other)
 	{
-		string text = other.transform.root.name;
-		if (text == "Chicken" || text == "Chicken_Black" || text == "Chicken_BW" || text == "Chicken_TwoTone" || text == "Chicken_WHITE")
+		string preyName = other.transform.root.name;
+		if (preyName == "Chicken" || preyName == "Chicken_Black" || preyName == "Chicken_BW" || preyName == "Chicken_TwoTone" || preyName == "Chicken_WHITE")
 		{
 			hungry += 15f;
 		}
-		else if (text == "Rabbit_Brown" || text == "Rabbit_White")
+		else if (preyName == "Rabbit_Brown" || preyName == "Rabbit_White")
 		{
 			hungry += 30f;
 		}
-		else if (text == "Boar")
+		else if (preyName == "Boar")
 		{
 			hungry += 45f;
 		}
-		else if (text == "Sheep")
+		else if (preyName == "Sheep")
 		{
 			hungry += 60f;
 		}
-		else if (text == "Stag")
+		else if (preyName == "Stag")
 		{
 			hungry += 75f;
 		}
-		else if (text == "Horse")
+		else if (preyName == "Horse")
 		{
 			hungry += 90f;
 		}
-		else if (text == "Cow")
+		else if (preyName == "Cow")
 		{
 			hungry += 90f;
 		}
@@ -859,28 +854,26 @@ public class ThirdPersonController : MonoBehaviour
 	/// </summary>
 	public virtual bool Check_Catch_Animal()
 	{
-		int num;
+		bool caught;
 		if (catch_animal_flag)
 		{
-			num = 0;
+			caught = false;
 		}
 		else if (eat_enable)
 		{
 			CatchPoint catchPoint = (CatchPoint)eat_animal.transform.root.gameObject.GetComponentInChildren(typeof(CatchPoint));
 			if (!catchPoint)
 			{
-				num = 0;
+				caught = false;
 			}
 			else
 			{
-				Component[] componentsInChildren = eat_animal.transform.root.gameObject.GetComponentsInChildren(typeof(Rigidbody));
-				int num2 = 0;
-				Component[] array = componentsInChildren;
-				int length = array.Length;
-				while (num2 < length)
+				Component[] rigidbodies = eat_animal.transform.root.gameObject.GetComponentsInChildren(typeof(Rigidbody));
+				int i = 0;
+				while (i < rigidbodies.Length)
 				{
-					array[num2].gameObject.layer = LayerMask.NameToLayer("Ragdoll_No_Eat");
-					num2++;
+					rigidbodies[i].gameObject.layer = LayerMask.NameToLayer("Ragdoll_No_Eat");
+					i++;
 				}
 				HingeJoint hingeJoint = (HingeJoint)GameObject.FindWithTag("Mouse").GetComponent(typeof(HingeJoint));
 				hingeJoint.connectedBody = (Rigidbody)catchPoint.gameObject.GetComponent(typeof(Rigidbody));
@@ -891,27 +884,27 @@ public class ThirdPersonController : MonoBehaviour
 				TriggerExit();
 				if (mission == 10 || mission == 11 || mission == 17)
 				{
-					GameObject gameObject = GameObject.Find("Tigress_SittingIdle(Clone)");
-					if (gameObject)
+					GameObject tigress = GameObject.Find("Tigress_SittingIdle(Clone)");
+					if (tigress)
 					{
-						gameObject.tag = "Target";
+						tigress.tag = "Target";
 					}
 				}
-				num = 1;
+				caught = true;
 			}
 		}
 		else
 		{
-			num = 0;
+			caught = false;
 		}
-		return num != 0;
+		return caught;
 	}
 
 	public virtual void AttackON()
 	{
-		float num = 0.8f;
-		Debug.Log(RuntimeServices.op_Addition("AttackON: ", attack_flag));
-		Debug.Log(RuntimeServices.op_Addition("_characterState: ", _characterState));
+		float panLevel = 0.8f;
+		Debug.Log("AttackON: " + attack_flag);
+		Debug.Log("_characterState: " + _characterState);
 		if (!attack_flag)
 		{
 			if (_characterState != CharacterState.Death)
@@ -929,8 +922,8 @@ public class ThirdPersonController : MonoBehaviour
 				{
 					_animation.CrossFade(attackAnimation_2.name);
 				}
-				int num2 = UnityEngine.Random.Range(0, 6);
-				sound.SetAudioPlay2(num2, false, (int)num);
+				int sound_index = UnityEngine.Random.Range(0, 6);
+				sound.SetAudioPlay2(sound_index, false, (int)panLevel);
 			}
 		}
 	}
@@ -947,7 +940,7 @@ public class ThirdPersonController : MonoBehaviour
 
 	public virtual void Set_HP(float heal)
 	{
-		Debug.Log(RuntimeServices.op_Addition("heal: ", heal));
+		Debug.Log("heal: " + heal);
 		// Any positive value restores full health whatever its size; a negative value goes through
 		// Damage with defence applied.
 		if (!(heal <= 0f))
@@ -956,7 +949,7 @@ public class ThirdPersonController : MonoBehaviour
 		}
 		else if (!(heal >= 0f))
 		{
-			Damage(0f - heal);
+			Damage(-heal);
 		}
 		if (!(heal <= 0f))
 		{
@@ -1011,10 +1004,10 @@ public class ThirdPersonController : MonoBehaviour
 
 	public virtual float RotateTowardsPosition(Vector3 targetPos, float rotateSpeed)
 	{
-		Vector3 vector = transform.InverseTransformPoint(targetPos);
+		Vector3 relative = transform.InverseTransformPoint(targetPos);
 		// Signed heading to the target in degrees, relative to the current facing; the rotateSpeed
 		// parameter is not used.
-		return Mathf.Atan2(vector.x, vector.z) * 57.29578f;
+		return Mathf.Atan2(relative.x, relative.z) * Mathf.Rad2Deg;
 	}
 
 	public virtual void SetRun_Walk()
@@ -1031,7 +1024,7 @@ public class ThirdPersonController : MonoBehaviour
 
 	public virtual void Set_isControllable(bool flag)
 	{
-		Debug.Log(RuntimeServices.op_Addition("Set_isControllable: ", flag));
+		Debug.Log("Set_isControllable: " + flag);
 		isControllable = flag;
 	}
 

@@ -1,5 +1,5 @@
-// Stand-in for the Boo language runtime that the scripts' compiled code calls: string joining
-// and unboxing of numbers.
+// Stand-in for the Boo language runtime that the scripts' compiled code calls: unboxing of
+// numbers.
 using System;
 using System.Globalization;
 
@@ -7,7 +7,6 @@ namespace Boo.Lang.Runtime
 {
     public static class RuntimeServices
     {
-        public static string op_Addition(string lhs, object rhs) => lhs + rhs;
         public static int UnboxInt32(object value) => Convert.ToInt32(value, CultureInfo.InvariantCulture);
         public static float UnboxSingle(object value) => Convert.ToSingle(value, CultureInfo.InvariantCulture);
     }
