@@ -3,9 +3,9 @@ using UnityEngine;
 public class Finish : MonoBehaviour
 {
 
-    private Transform target_0;
+    private Transform player;
 
-    private Transform target_1;
+    private Transform wolf;
 
     public float distance = 13f;
 
@@ -21,8 +21,8 @@ public class Finish : MonoBehaviour
 
     public virtual void Start()
     {
-        target_0 = (Transform)GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Transform));
-        target_1 = (Transform)GameObject.FindGameObjectWithTag("OurWolf").GetComponent(typeof(Transform));
+        player = (Transform)GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Transform));
+        wolf = (Transform)GameObject.FindGameObjectWithTag("OurWolf").GetComponent(typeof(Transform));
     }
 
     public virtual void OnTriggerEnter(Collider other)
@@ -75,7 +75,7 @@ public class Finish : MonoBehaviour
 
     public virtual float Distance()
     {
-        return ((target_0.position - target_1.position).magnitude);
+        return ((player.position - wolf.position).magnitude);
     }
 
     public virtual void Main()

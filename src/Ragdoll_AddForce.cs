@@ -25,8 +25,8 @@ public class Ragdoll_AddForce : MonoBehaviour
                 return;
             }
             ;
-            var ps = (ThirdPersonController)GameObject.FindWithTag("Player").GetComponent(typeof(ThirdPersonController));
-            if (ps)
+            var player_controller = (ThirdPersonController)GameObject.FindWithTag("Player").GetComponent(typeof(ThirdPersonController));
+            if (player_controller)
             {
                 force = Vector3.zero;
                 // Integer Random.Range excludes its max, so rnd is 0 or 1 here and 0 to 2 in the
@@ -34,7 +34,7 @@ public class Ragdoll_AddForce : MonoBehaviour
                 var rnd = Random.Range(0, 2);
                 // Attack 0 on a non-fish throws the ragdoll back or down. Other attacks, or any
                 // fish, lift it up or up and sideways.
-                if (((ps.attack_animation_cur == 0) && ((fish_flag) == false)))
+                if (player_controller.attack_animation_cur == 0 && !fish_flag)
                 {
                     if (rnd == 0)
                     {

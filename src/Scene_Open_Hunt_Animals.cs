@@ -24,8 +24,7 @@ public class Scene_Open_Hunt_Animals : MonoBehaviour {
 		Camera.main.SendMessage("SetTarget", animals[select_open_hunt_animal_cur], SendMessageOptions.DontRequireReceiver);
 	}
 	
-	// NAVIGATION BUTTTONS BEGIN
-	// NAVIGATION BUTTTONS BEGIN
+	// NAVIGATION BUTTONS BEGIN
 	
 	public virtual void  Button_Next (){
 		SendMessage("Move_Scene", "Scene Animals", SendMessageOptions.DontRequireReceiver);
@@ -69,6 +68,5 @@ public class Scene_Open_Hunt_Animals : MonoBehaviour {
 
 	public virtual void  Main (){
 	}
-	// NAVIGATION BUTTTONS END
-	// NAVIGATION BUTTTONS END
+	// NAVIGATION BUTTONS END
 }
