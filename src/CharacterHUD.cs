@@ -42,7 +42,6 @@ public class CharacterHUD : MonoBehaviour
         {
             target = (Transform)targetObj.GetComponent(typeof(Transform));
         }
-        ;
     }
 
     public virtual void Update()
@@ -60,19 +59,15 @@ public class CharacterHUD : MonoBehaviour
             {
                 target = (Transform)targetObj.GetComponent(typeof(Transform));
             }
-            ;
         }
-        ;
         if ((target == null) || (!(this.onOff_Flag)))
         {
             return;
         }
-        ;
         if (Skin != null)
         {
             GUI.skin = Skin;
         }
-        ;
         var point = Camera.main.WorldToScreenPoint(gameObject.transform.position);
         var _dir = (Camera.main.transform.position - transform.position).normalized;
         // _dir points from this character to the camera. A dot of 0.6 or more means the character
@@ -130,12 +125,9 @@ public class CharacterHUD : MonoBehaviour
                         }
                     }
                 }
-                ;
                 GUI.EndGroup();
             }
-            ;
         }
-        ;
     }
 
     public virtual void CharacterHUD_SetOnOff(bool flag)

@@ -27,12 +27,10 @@ public class Characters_Status : MonoBehaviour
         {
             hp = 0;
         }
-        ;
         if (hp <= 0)
         {
             Camera.main.SendMessage("Set_GameOver", true, SendMessageOptions.DontRequireReceiver);
         }
-        ;
     }
 
     public virtual void Main()

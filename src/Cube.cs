@@ -15,7 +15,6 @@ public class Cube : MonoBehaviour
         {
             return;
         }
-        ;
         PlayerPrefs.SetInt("PLAY_MISSION", 1);
         if (PlayerPrefs.GetInt("GAME_TYPE") == 1)
         {
@@ -27,9 +26,7 @@ public class Cube : MonoBehaviour
             {
                 PlayerPrefs.SetInt("MISSION", 1);
             }
-            ;
         }
-        ;
         Camera.mainCamera.SendMessage("Move_Scene", "Life Of Black Tiger Scene Snow", SendMessageOptions.DontRequireReceiver);
     }
 

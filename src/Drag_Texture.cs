@@ -33,7 +33,6 @@ public class Drag_Texture : MonoBehaviour
             xInset.x = -guiTexture.pixelInset.width / 2f;
             guiTexture.pixelInset = xInset;
         }
-        ;
         // Height and y scale from a 320-high layout in both branches: y 40 on a 640 px screen
         // becomes 80.
         Rect heightInset = guiTexture.pixelInset;

@@ -40,16 +40,13 @@ public class Eagle : MonoBehaviour
             {
                 GameObject.Find("Info").SendMessage("Hunt", type, SendMessageOptions.DontRequireReceiver);
             }
-            ;
             if (player)
             {
                 player.SendMessage("_TriggerExit", SendMessageOptions.DontRequireReceiver);
             }
-            ;
             Instantiate(ragdoll, transform.position, transform.rotation);
             Destroy(gameObject);
         }
-        ;
     }
 
     public virtual void Main()

@@ -24,7 +24,6 @@ public class FPS : MonoBehaviour
             enabled = false;
             return;
         }
-        ;
         timeleft = updateInterval;
         guiText.text = string.Empty;
     }
@@ -42,7 +41,6 @@ public class FPS : MonoBehaviour
             accum = 0f;
             frames = 0;
         }
-        ;
     }
 
     public virtual void Main()

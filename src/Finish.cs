@@ -31,7 +31,6 @@ public class Finish : MonoBehaviour
         {
             return;
         }
-        ;
         // If the player is within distance when the wolf enters, the mission ends at once;
         // otherwise a countdown starts.
         if (((this.distance <= this.Distance()) == false))
@@ -43,7 +42,6 @@ public class Finish : MonoBehaviour
             finish_flag = true;
             finish_time = Time.time;
         }
-        ;
     }
 
     public virtual void Update()
@@ -52,7 +50,6 @@ public class Finish : MonoBehaviour
         {
             return;
         }
-        ;
         if (((this.distance <= this.Distance()) == false))
         {
             Camera.main.SendMessage("Mission_Accomplished", SendMessageOptions.DontRequireReceiver);
@@ -68,9 +65,7 @@ public class Finish : MonoBehaviour
                 Camera.main.SendMessage("Set_GameOver", true, SendMessageOptions.DontRequireReceiver);
                 finish_flag = false;
             }
-            ;
         }
-        ;
     }
 
     public virtual float Distance()

@@ -27,14 +27,12 @@ public class Loading : MonoBehaviour
         {
             return;
         }
-        ;
         // A depth of -100 draws this over GUI with higher depth values.
         GUI.depth = -100;
         if (fadeOutTexture)
         {
             GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), fadeOutTexture);
         }
-        ;
         GUI.DrawTexture(new Rect(Screen.width / 2 - loading_Texture[loading_count].width / 2, Screen.height / 2 - loading_Texture[loading_count].height / 2, loading_Texture[loading_count].width, loading_Texture[loading_count].height), loading_Texture[loading_count]);
         // The frame advances once per OnGUI call, which Unity can make several times a frame.
         // Animation speed follows the GUI event rate, not time, and wraps to 0 after the last
@@ -44,7 +42,6 @@ public class Loading : MonoBehaviour
         {
             return;
         }
-        ;
         loading_count = 0;
     }
 

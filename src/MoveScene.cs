@@ -24,18 +24,15 @@ public class MoveScene : MonoBehaviour
             {
                 loading.SendMessage("fadeOut");
             }
-            ;
             // The loading object and the level load start two seconds after fadeOut is sent.
             yield return new WaitForSeconds(2);
             if (loading_process)
             {
                 Instantiate(loading_process, Vector3.zero, transform.rotation);
             }
-            ;
             AsyncOperation async = Application.LoadLevelAsync(scene);
             yield return async;
         }
-        ;
     }
 
     public virtual void Main()

@@ -25,10 +25,8 @@ public class PingTest : MonoBehaviour
             {
                 break;
             }
-            ;
             yield return null;
         }
-        ;
         Debug.Log(googPing.time);
     }
 

@@ -37,7 +37,6 @@ public class PlayerSound : MonoBehaviour
         {
             AudioPlay(audio_clip[num], loop);
         }
-        ;
     }
 
     public virtual void AudioPlay(AudioClip clip, bool loop)
@@ -72,11 +71,8 @@ public class PlayerSound : MonoBehaviour
                 {
                     SetAudioPlay(num, loop);
                 }
-                ;
             }
-            ;
         }
-        ;
     }
 
     public virtual void Main()

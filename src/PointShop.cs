@@ -99,25 +99,15 @@ public class PointShop : MonoBehaviour
                                             {
                                                 save_point = 5100000;
                                             }
-                                            ;
                                         }
-                                        ;
                                     }
-                                    ;
                                 }
-                                ;
                             }
-                            ;
                         }
-                        ;
                     }
-                    ;
                 }
-                ;
             }
-            ;
         }
-        ;
         // Points add to the stored total: number 1 with 3000 stored saves 15000.
         save_point += PlayerPrefs.GetInt("GAIN_KILL_POINT");
         Debug.Log("save_point: " + save_point);

@@ -24,7 +24,6 @@ public class Ragdoll_AddForce : MonoBehaviour
             {
                 return;
             }
-            ;
             var player_controller = (ThirdPersonController)GameObject.FindWithTag("Player").GetComponent(typeof(ThirdPersonController));
             if (player_controller)
             {
@@ -46,9 +45,7 @@ public class Ragdoll_AddForce : MonoBehaviour
                         {
                             force = transform.TransformDirection(Vector3.down) * 8000;
                         }
-                        ;
                     }
-                    ;
                 }
                 else
                 {
@@ -62,13 +59,9 @@ public class Ragdoll_AddForce : MonoBehaviour
                         {
                             force = transform.TransformDirection(Vector3.right) * 8000 + transform.TransformDirection(Vector3.up) * 5000;
                         }
-                        ;
                     }
-                    ;
                 }
-                ;
             }
-            ;
         }
         else
         {
@@ -78,7 +71,6 @@ public class Ragdoll_AddForce : MonoBehaviour
                 // A fish always gets the upward push, because 3 falls through to the last branch.
                 rnd = 3;
             }
-            ;
             if (rnd == 0)
             {
                 force = transform.TransformDirection(Vector3.forward) * -8000;
@@ -93,11 +85,8 @@ public class Ragdoll_AddForce : MonoBehaviour
                 {
                     force = transform.TransformDirection(Vector3.up) * 5000;
                 }
-                ;
             }
-            ;
         }
-        ;
         // If the player has no ThirdPersonController, force stays zero and AddForce has no effect.
         rigidbody.AddForce(force);
     }

@@ -27,7 +27,6 @@ public class Ragdoll_Fish : MonoBehaviour
         {
             return;
         }
-        ;
         Vector3 pos = transform.position;
         // The splash is always placed at y 0.8, whatever height the fish entered at.
         pos.y = 0.8f;

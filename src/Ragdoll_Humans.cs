@@ -49,29 +49,24 @@ public class Ragdoll_Humans : MonoBehaviour
             {
                 mission = PlayerPrefs.GetInt("OPEN_MISSION");
             }
-            ;
             // In these missions the timer never removes the ragdoll; only Start_Destroy does.
             if ((((((((mission == 2) || (mission == 10)) || (mission == 17)) || (mission == 28)) || (mission == 35)))))
             {
                 dontDestroy = true;
             }
-            ;
             if (((mission == 7) || (mission == 27) || (mission == 32)))
             {
                 // A zero max means removal begins on the first Update that passes the eating
                 // checks.
                 time_destroy_max = 0;
             }
-            ;
             // In mission 28, eating anything but the water buffalo sends -1000 to Set_HP instead
             // of heal.
             if ((mission == 28) && (gameObject.name != "WaterBuffalo Ragdoll(Clone)"))
             {
                 heal = -1000;
             }
-            ;
         }
-        ;
     }
 
     public virtual void Update()
@@ -82,7 +77,6 @@ public class Ragdoll_Humans : MonoBehaviour
             {
                 Destroy(transform.root.gameObject);
             }
-            ;
         }
         else
         {
@@ -90,16 +84,13 @@ public class Ragdoll_Humans : MonoBehaviour
             {
                 return;
             }
-            ;
             // Timed removal waits while the player is eating, or while this ragdoll is the
             // player's catch_animal.
             if (((Time.time < (time_destroy_start + time_destroy_max)) == false) && (player_controller._characterState != CharacterState.Eating) && (player_controller.catch_animal != gameObject))
             {
                 this.Init_Start_Destroy();
             }
-            ;
         }
-        ;
     }
 
     public virtual void Init_Start_Destroy()
@@ -137,7 +128,6 @@ public class Ragdoll_Humans : MonoBehaviour
             {
                 return true;
             }
-            ;
         }
         return false;
     }

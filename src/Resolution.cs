@@ -17,9 +17,7 @@ public class Resolution : MonoBehaviour
             {
                 Screen.SetResolution(480, 320, true);
             }
-            ;
         }
-        ;
         Application.LoadLevel("Life Of Leopard Main");
     }
 
