@@ -11,7 +11,7 @@ public class Cube : MonoBehaviour
     {
         // Only a collider under a Player-tagged root counts. GAME_TYPE 1 records OPEN_MISSION and
         // 0 records MISSION; any other type sets only PLAY_MISSION.
-        if (((other.transform.root.tag == "Player") == false))
+        if (other.transform.root.tag != "Player")
         {
             return;
         }

@@ -33,7 +33,7 @@ public class Eagle : MonoBehaviour
     {
         // death_flag limits the Hunt report, the player message and the ragdoll spawn to one time,
         // even if Damage arrives again before Destroy takes effect.
-        if (((death_flag) == false))
+        if (!death_flag)
         {
             death_flag = true;
             if (GameObject.Find("Info"))

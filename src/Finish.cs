@@ -27,13 +27,13 @@ public class Finish : MonoBehaviour
 
     public virtual void OnTriggerEnter(Collider other)
     {
-        if (((other.transform.root.gameObject.tag == "OurWolf") == false))
+        if (other.transform.root.gameObject.tag != "OurWolf")
         {
             return;
         }
         // If the player is within distance when the wolf enters, the mission ends at once;
         // otherwise a countdown starts.
-        if (((this.distance <= this.Distance()) == false))
+        if (!(this.distance <= this.Distance()))
         {
             Camera.main.SendMessage("Mission_Accomplished", SendMessageOptions.DontRequireReceiver);
         }
@@ -46,11 +46,11 @@ public class Finish : MonoBehaviour
 
     public virtual void Update()
     {
-        if (((finish_flag) == false))
+        if (!finish_flag)
         {
             return;
         }
-        if (((this.distance <= this.Distance()) == false))
+        if (!(this.distance <= this.Distance()))
         {
             Camera.main.SendMessage("Mission_Accomplished", SendMessageOptions.DontRequireReceiver);
             finish_flag = false;
@@ -60,7 +60,7 @@ public class Finish : MonoBehaviour
             // After delay_time seconds the run fails if the two are still farther apart than
             // distance. Closing in before then still completes the mission, and clearing the flag
             // stops repeat messages.
-            if ((((Time.time <= (finish_time + delay_time)) == false) && ((this.distance >= this.Distance()) == false)))
+            if (!(Time.time <= finish_time + delay_time) && !(this.distance >= this.Distance()))
             {
                 Camera.main.SendMessage("Set_GameOver", true, SendMessageOptions.DontRequireReceiver);
                 finish_flag = false;

@@ -32,7 +32,7 @@ public class LoadParticle : MonoBehaviour
             return;
         }
         // After that, one particle spawns every load_time, 1.3 s.
-        if ((((Time.time < (create_time + load_time)) == false)))
+        if (!(Time.time < create_time + load_time))
         {
             Instantiate(particle, transform.position, transform.rotation);
             create_time = Time.time;

@@ -23,7 +23,7 @@ public class Loading : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        if (((loading_Texture.Length > 0) == false))
+        if (!(loading_Texture.Length > 0))
         {
             return;
         }
@@ -38,7 +38,7 @@ public class Loading : MonoBehaviour
         // Animation speed follows the GUI event rate, not time, and wraps to 0 after the last
         // texture.
         ++loading_count;
-        if (((loading_count >= loading_Texture.Length) == false))
+        if (!(loading_count >= loading_Texture.Length))
         {
             return;
         }

@@ -16,7 +16,7 @@ public class MoveScene : MonoBehaviour
     {
         // key_flag is never cleared, so only the first request on this object loads a scene; later
         // calls do nothing.
-        if (((key_flag) == false))
+        if (!key_flag)
         {
             key_flag = true;
             GameObject loading = GameObject.FindWithTag("FadeInOut");

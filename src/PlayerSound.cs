@@ -33,7 +33,7 @@ public class PlayerSound : MonoBehaviour
         this.audio.volume = 1f;
         this.audio.panLevel = 0;
         // An out-of-range num plays nothing, but pitch, volume and pan have already been reset.
-        if (((audio_clip.Length) >= (num + 1)))
+        if (audio_clip.Length >= num + 1)
         {
             AudioPlay(audio_clip[num], loop);
         }
@@ -61,13 +61,13 @@ public class PlayerSound : MonoBehaviour
         }
         else
         {
-            if (((flag) == false))
+            if (!flag)
             {
                 this.audio.Stop();
             }
             else
             {
-                if (((this.audio.isPlaying) == false))
+                if (!this.audio.isPlaying)
                 {
                     SetAudioPlay(num, loop);
                 }

@@ -23,7 +23,7 @@ public class Ragdoll_Fish : MonoBehaviour
     public virtual void OnTriggerEnter(Collider other)
     {
         Debug.Log("other: " + other.gameObject.name);
-        if (((other.gameObject.name == "WaterBlue") == false))
+        if (other.gameObject.name != "WaterBlue")
         {
             return;
         }

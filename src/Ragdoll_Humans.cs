@@ -50,11 +50,11 @@ public class Ragdoll_Humans : MonoBehaviour
                 mission = PlayerPrefs.GetInt("OPEN_MISSION");
             }
             // In these missions the timer never removes the ragdoll; only Start_Destroy does.
-            if ((((((((mission == 2) || (mission == 10)) || (mission == 17)) || (mission == 28)) || (mission == 35)))))
+            if (mission == 2 || mission == 10 || mission == 17 || mission == 28 || mission == 35)
             {
                 dontDestroy = true;
             }
-            if (((mission == 7) || (mission == 27) || (mission == 32)))
+            if (mission == 7 || mission == 27 || mission == 32)
             {
                 // A zero max means removal begins on the first Update that passes the eating
                 // checks.
@@ -73,7 +73,7 @@ public class Ragdoll_Humans : MonoBehaviour
     {
         if (destroy_flag)
         {
-            if (((Get_ExtraShaders_Dissolve())))
+            if (Get_ExtraShaders_Dissolve())
             {
                 Destroy(transform.root.gameObject);
             }
@@ -86,7 +86,7 @@ public class Ragdoll_Humans : MonoBehaviour
             }
             // Timed removal waits while the player is eating, or while this ragdoll is the
             // player's catch_animal.
-            if (((Time.time < (time_destroy_start + time_destroy_max)) == false) && (player_controller._characterState != CharacterState.Eating) && (player_controller.catch_animal != gameObject))
+            if (!(Time.time < time_destroy_start + time_destroy_max) && player_controller._characterState != CharacterState.Eating && player_controller.catch_animal != gameObject)
             {
                 this.Init_Start_Destroy();
             }
@@ -117,14 +117,14 @@ public class Ragdoll_Humans : MonoBehaviour
     public virtual bool Get_ExtraShaders_Dissolve()
     {
         // With no dissolve components, the root is destroyed on the next Update.
-        if (((dissolve.Length) <= 0))
+        if (dissolve.Length <= 0)
         {
             return true;
         }
         for (int i = 0; i < dissolve.Length; ++i)
         {
             // One component reaching 0.9 is enough to destroy the whole root.
-            if (((dissolve[i].m_fTime < 0.9f) == false))
+            if (!(dissolve[i].m_fTime < 0.9f))
             {
                 return true;
             }
